@@ -1,0 +1,13 @@
+using System.Reflection;
+using System.Runtime.InteropServices;
+
+// Information about this assembly is defined by the following attributes.
+
+[assembly: AssemblyTitle("ScopeGlobal")]
+[assembly: AssemblyDescription("A mod prohbits scope from going down in global chat.")]
+[assembly: AssemblyProduct("")]
+[assembly: AssemblyCopyright("Copyright Â©  2020")]
+[assembly: AssemblyVersion("1.0.0.0")]
+
+// The following GUID is for the ID of the typelib if this project is exposed to COM.
+[assembly: ComVisible(false)]

@@ -1,0 +1,600 @@
+/*
+ * Loads one XML file into two shared static stores: a SettingsDefaults object and a list of
+ * SettingItem entries. LoadSettings parses the file into a reused XmlDocument, walks the setting
+ * elements under the first container node and assigns each recognised key to Defaults, then clears
+ * Items and rebuilds it from the second container node, one SettingItem per item element, filled
+ * from its nested entries. Keys are matched by hashing the key string, switching on the hash, and
+ * confirming with an exact string comparison. Any parse error or missing attribute throws and
+ * stops the load partway, leaving whatever was already assigned in place.
+ */
+using System;
+using System.Collections.Generic;
+using System.Xml;
+using App.Text;
+using UnityEngine;
+
+namespace FpSwayMod
+{
+    /// <summary>
+    /// Holds no instance state; everything lives in static fields, so every reader sees the results
+    /// of the most recent LoadSettings call.
+    /// </summary>
+    class SettingsLoader
+    {
+
+        /// <summary>
+        /// LoadSettings reads this path on every call, so changing it before a call redirects the
+        /// next load.
+        /// </summary>
+        public static string ConfigPath = StringTable.GetString0();
+        /// <summary>
+        /// A single XmlDocument is reused for every load; Load replaces its previous content, so
+        /// each call parses the file afresh.
+        /// </summary>
+        public static XmlDocument Document = new XmlDocument();
+        /// <summary>
+        /// LoadSettings changes this instance field by field and never replaces it. A key missing
+        /// from the file keeps whatever value it already had, from construction or from an earlier
+        /// load.
+        /// </summary>
+        public static SettingsDefaults Defaults = new SettingsDefaults();
+        /// <summary>
+        /// The same list instance is cleared and refilled on every load. Code that holds a
+        /// reference to it sees the new items, and sees an empty or partial list while a load is
+        /// running or after one fails.
+        /// </summary>
+        public static List<SettingItem> Items = new List<SettingItem>();
+
+        /// <summary>
+        /// Expects a fixed layout: the document's first child holds the setting elements in its own
+        /// first child and the item elements in its second child. The names of those containers are
+        /// never checked, only their positions. Run this before anything reads Defaults or Items.
+        /// Exceptions from Load, from a missing attribute or from a bad value reach the caller.
+        /// </summary>
+        public static void LoadSettings()
+        {
+            // Get the settings values and suchlike
+            Document.Load(ConfigPath);
+            // value is overwritten before every read, so this only gives it a starting value.
+            string value = StringTable.GetString0();
+
+            // Meat and potatoes section
+            for (Int32 settingIndex = 0; settingIndex < Document.ChildNodes[0].ChildNodes[0].ChildNodes.Count; settingIndex++)
+            {
+                // Element names are lower-cased before comparison, so matching ignores case as
+                // long as the table string is itself lower case. Other child nodes, including
+                // comments and text nodes, are skipped.
+                if (Document.ChildNodes[0].ChildNodes[0].ChildNodes[settingIndex].Name.ToLower() == StringTable.GetString1())
+                {
+                    // GetNamedItem returns null when the attribute is absent, so a setting element
+                    // missing either attribute throws a NullReferenceException here or on the next
+                    // line and ends the load.
+                    value = Document.ChildNodes[0].ChildNodes[0].ChildNodes[settingIndex].Attributes.GetNamedItem(StringTable.GetString2()).Value;
+                    string key = Document.ChildNodes[0].ChildNodes[0].ChildNodes[settingIndex].Attributes.GetNamedItem(StringTable.GetString3()).Value;
+                    // The hash only narrows the key to one case. Each case then compares the full
+                    // key, so a different key that shares the hash reaches that case's break
+                    // without assigning anything.
+                    uint hash = StringHasher.ComputeStringHash(key);
+                    // There is no default branch here, so an unrecognised global key is skipped
+                    // without a log, unlike unknown item entries. When a key appears twice, the
+                    // later element wins because each match overwrites the field.
+                    switch (hash)
+                    {
+                        case 1367967290:
+                            if (key == StringTable.GetString4())
+                            {
+                                // bool.Parse accepts only the words true or false, ignoring case
+                                // and surrounding white space; anything else throws a
+                                // FormatException.
+                                Defaults.Enabled = bool.Parse(value);
+                            }
+                            break;
+
+                        case 3539142601:
+                            if (key == StringTable.GetString5())
+                            {
+                                // Both general options go through the same parser, so they accept
+                                // the same value format.
+                                Defaults.General.PrimaryOption = 
+                                    MathHelpers.ParseConfig(value);
+                            }
+                            break;
+
+                        case 3041850540:
+                            if (key == StringTable.GetString6())
+                            {
+                                Defaults.General.SecondaryOption = 
+                                    MathHelpers.ParseConfig(value);
+                            }
+                            break;
+
+                        case 63116268:
+                            if (key == StringTable.GetString7())
+                            {
+                                // Global position, rotation and their aim and run variants all use
+                                // ParseVector3, so they share one three-component text format.
+                                Defaults.Global.Position =
+                                    MathHelpers.ParseVector3(value);
+                            }
+                            break;
+
+                        case 2239227747:
+                            if (key == StringTable.GetString8())
+                            {
+                                Defaults.Global.Rotation =
+                                    MathHelpers.ParseVector3(value);
+                            }
+                            break;
+
+                        case 2072731485:
+                            if (key == StringTable.GetString9())
+                            {
+                                Defaults.Global.AimPosition =
+                                    MathHelpers.ParseVector3(value);
+                            }
+                            break;
+
+                        case 1260061448:
+                            if (key == StringTable.GetString10())
+                            {
+                                // float.Parse reads the number with the current culture's format
+                                // and throws on text it cannot read. AimSpeed and RunSpeed follow
+                                // the same rule.
+                                Defaults.Global.Speed = 
+                                    float.Parse(value);
+                            }
+                            break;
+
+                        case 569581327:
+                            if (key == StringTable.GetString11())
+                            {
+                                Defaults.Global.AimRotation =
+                                    MathHelpers.ParseVector3(value);
+                            }
+                            break;
+
+                        case 3073248556:
+                            if (key == StringTable.GetString12())
+                            {
+                                Defaults.Global.RunPosition =
+                                    MathHelpers.ParseVector3(value);
+                            }
+                            break;
+
+                        case 3306855294:
+                            if (key == StringTable.GetString13())
+                            {
+                                Defaults.Global.RunRotation =
+                                    MathHelpers.ParseVector3(value);
+                            }
+                            break;
+
+                        case 553284403:
+                            if (key == StringTable.GetString14())
+                            {
+                                Defaults.Global.AimSpeed =
+                                    float.Parse(value);
+                            }
+                            break;
+
+                        case 3281566774:
+                            if (key == StringTable.GetString15())
+                            {
+                                Defaults.Global.RunSpeed =
+                                    float.Parse(value);
+                            }
+                            break;
+
+
+                    }
+                }
+            }
+            // Clear out the list before filling it again.
+            Items.Clear();
+            // Reset again before the item section, though every read below is preceded by a fresh
+            // assignment.
+            value = StringTable.GetString0();
+            // Items come from the second container. An item element with no matching children
+            // still produces an item that holds only its constructor values.
+            for (Int32 itemIndex = 0; itemIndex < Document.ChildNodes[0].ChildNodes[1].ChildNodes.Count; itemIndex++)
+            {
+                // Uses the same lower-case name filter as the settings loop but against a
+                // different table string, so settings and items use distinct element names.
+                if (Document.ChildNodes[0].ChildNodes[1].ChildNodes[itemIndex].Name.ToLower() == StringTable.GetString17())
+                {
+                    // The item is built from one attribute of the item element. If that attribute
+                    // is missing, the load throws before this item is added, while items added
+                    // earlier stay in the list.
+                    SettingItem item = new SettingItem(
+                        Document.ChildNodes[0].ChildNodes[1].ChildNodes[itemIndex].Attributes.GetNamedItem(StringTable.GetString18()).Value);
+                    // Each nested entry sets one property of this item. A repeated key overwrites
+                    // the earlier value.
+                    for (Int32 entryIndex = 0; entryIndex < Document.ChildNodes[0].ChildNodes[1].ChildNodes[itemIndex].ChildNodes.Count; entryIndex++)
+                    {
+
+                        // Only children with the expected entry name are read; other children are
+                        // ignored without a warning.
+                        if (Document.ChildNodes[0].ChildNodes[1].ChildNodes[itemIndex].ChildNodes[entryIndex].Name.ToLower() == StringTable.GetString19())
+                        {
+                            // Entries use the same two attribute names as the global settings, one
+                            // for the value and one for the key.
+                            value = Document.ChildNodes[0].ChildNodes[1].ChildNodes[itemIndex].ChildNodes[entryIndex].Attributes.GetNamedItem(StringTable.GetString2()).Value;
+                            string entryKey = Document.ChildNodes[0].ChildNodes[1].ChildNodes[itemIndex].ChildNodes[entryIndex].Attributes.GetNamedItem(StringTable.GetString3()).Value;
+                            // Same hash-then-compare dispatch as above, except that a hash
+                            // matching no case reaches the default branch and is logged.
+                            switch (StringHasher.ComputeStringHash(entryKey))
+                            {
+                                case 1387494965:
+                                    if (entryKey == StringTable.GetString20())
+                                    {
+                                        item.Position =
+                                            MathHelpers.ParseVector3(value);
+                                    }
+                                    break;
+
+                                case 1950711352:
+                                    if (entryKey == StringTable.GetString21())
+                                    {
+                                        item.Rotation =
+                                            MathHelpers.ParseVector3(value);
+                                    }
+                                    break;
+
+                                case 539534841:
+                                    if (entryKey == StringTable.GetString22())
+                                    {
+                                        // Label, Options, Limits and the colour fields store
+                                        // wrapper objects built from the raw string, while
+                                        // Category and Description keep the string as given.
+                                        item.Label =
+                                            new TextValue(value);
+                                    }
+                                    break;
+
+                                case 3523529120:
+                                    if (entryKey == StringTable.GetString23())
+                                    {
+                                        item.Options =
+                                            new ListValue(value);
+                                    }
+                                    break;
+
+                                case 2175728421:
+                                    if (entryKey == StringTable.GetString24())
+                                    {
+                                        // Stored verbatim, with no trimming or validation.
+                                        item.Category =
+                                            value;
+                                    }
+                                    break;
+
+                                case 3419176595:
+                                    if (entryKey == StringTable.GetString25())
+                                    {
+                                        item.Description =
+                                            value;
+                                    }
+                                    break;
+
+                                case 3554763572:
+                                    if (entryKey == StringTable.GetString26())
+                                    {
+                                        item.Scale =
+                                            MathHelpers.ParseVector3(value);
+                                    }
+                                    break;
+
+                                case 2010878811:
+
+                                    if (entryKey == StringTable.GetString27())
+                                    {
+                                        // Entries for modes 0, 1 and 2 form three parallel groups
+                                        // with the same fields. Modes must hold at least three
+                                        // elements, or these assignments throw. Range takes a pair
+                                        // of floats from one string.
+                                        item.Modes[0].Range =
+                                            MathHelpers.ParseFloatPair(value);
+                                    }
+                                    break;
+
+                                case 3545208438:
+                                    if (entryKey == StringTable.GetString28())
+                                    {
+                                        // Every occurrence of one table string is removed before
+                                        // the integer parse. Int32.Parse throws on non-digit text
+                                        // and on values outside the Int32 range, for example
+                                        // 3000000000.
+                                        item.Modes[0].Style.Size = 
+                                            Int32.Parse(value.Replace(StringTable.GetString59(), StringTable.GetString0()));
+                                    }
+                                    break;
+
+                                case 343912648:
+                                    if (entryKey == StringTable.GetString29())
+                                    {
+                                        // Tint goes through ParseColor, while the Color field
+                                        // below wraps the raw string in ColorValue, so the two
+                                        // colour fields are read by different code.
+                                        item.Modes[0].Style.Tint =
+                                            MathHelpers.ParseColor(value);
+                                    }
+                                    break;
+
+                                case 2098176140:
+                                    if (entryKey == StringTable.GetString30())
+                                    {
+                                        item.Modes[0].Style.Opacity =
+                                            float.Parse(value);
+                                    }
+                                    break;
+
+                                case 2326757032:
+                                    if (entryKey == StringTable.GetString31())
+                                    {
+                                        // Weight, Opacity and Speed in every mode parse as floats
+                                        // under the same culture rules as the global speeds.
+                                        item.Modes[0].Weight =
+                                            float.Parse(value);
+                                    }
+                                    break;
+
+                                case 3522790384:
+                                    if (entryKey == StringTable.GetString32())
+                                    {
+                                        item.Modes[0].Color =
+                                            new ColorValue(value);
+                                    }
+                                    break;
+
+                                case 2804441632:
+                                    if (entryKey == StringTable.GetString33())
+                                    {
+                                        // A value equal to one table string is treated as a
+                                        // marker. For mode 0 it gives the zero vector, while modes
+                                        // 1 and 2 turn the same marker into (99, 99, 99). Any
+                                        // other value is parsed as three components.
+                                        item.Modes[0].Offset.Position =
+                                            value == StringTable.GetString60() ? new Vector3(0, 0, 0) : MathHelpers.ParseVector3(value);
+                                    }
+                                    break;
+
+                                case 878642884:
+                                    if (entryKey == StringTable.GetString34())
+                                    {
+                                        // Rotation offsets use ParseRotation rather than
+                                        // ParseVector3, so they accept whatever format that helper
+                                        // reads.
+                                        item.Modes[0].Offset.Rotation =
+                                            MathHelpers.ParseRotation(value);
+                                    }
+                                    break;
+
+                                case 1548539526:
+                                    if (entryKey == StringTable.GetString35())
+                                    {
+                                        // Limits are built from the raw string by the RangeValue
+                                        // constructor.
+                                        item.Modes[0].Limits =
+                                            new RangeValue(value);
+                                    }
+                                    break;
+
+                                case 1330362664:
+                                    if (entryKey == StringTable.GetString36())
+                                    {
+                                        item.Modes[0].Speed =
+                                            float.Parse(value);
+                                    }
+                                    break;
+
+                                case 4110143477:
+                                    if (entryKey == StringTable.GetString37())
+                                    {
+                                        item.Modes[1].Range =
+                                            MathHelpers.ParseFloatPair(value);
+                                    }
+                                    break;
+
+                                case 3685819068:
+                                    if (entryKey == StringTable.GetString38())
+                                    {
+                                        item.Modes[1].Style.Size =
+                                            Int32.Parse(value.Replace(StringTable.GetString59(), StringTable.GetString0()));
+                                    }
+                                    break;
+
+                                case 1491136530:
+                                    if (entryKey == StringTable.GetString39())
+                                    {
+                                        item.Modes[1].Style.Tint =
+                                            MathHelpers.ParseColor(value);
+                                    }
+                                    break;
+
+                                case 2044237554:
+                                    if (entryKey == StringTable.GetString40())
+                                    {
+                                        item.Modes[1].Style.Opacity =
+                                            float.Parse(value);
+                                    }
+                                    break;
+
+                                case 1238258242:
+                                    if (entryKey == StringTable.GetString41())
+                                    {
+                                        item.Modes[1].Weight =
+                                            float.Parse(value);
+                                    }
+                                    break;
+
+                                case 191350754:
+                                    if (entryKey == StringTable.GetString42())
+                                    {
+                                        item.Modes[1].Color =
+                                            new ColorValue(value);
+                                    }
+                                    break;
+
+                                case 612609146:
+                                    if (entryKey == StringTable.GetString43())
+                                    {
+                                        // The same marker string as in mode 0 yields (99, 99, 99)
+                                        // here rather than zero.
+                                        item.Modes[1].Offset.Position =
+                                            value == StringTable.GetString60() ? new Vector3(99, 99, 99) : MathHelpers.ParseVector3(value);
+                                    }
+                                    break;
+
+                                case 2570868626:
+                                    if (entryKey == StringTable.GetString44())
+                                    {
+                                        item.Modes[1].Offset.Rotation =
+                                            MathHelpers.ParseRotation(value);
+                                    }
+                                    break;
+
+                                case 3650013404:
+                                    if (entryKey == StringTable.GetString45())
+                                    {
+                                        item.Modes[1].Limits =
+                                            new RangeValue(value);
+                                    }
+                                    break;
+
+                                case 402477010:
+                                    if (entryKey == StringTable.GetString46())
+                                    {
+                                        item.Modes[1].Speed =
+                                            float.Parse(value);
+                                    }
+                                    break;
+
+                                case 2208200673:
+                                    if (entryKey == StringTable.GetString47())
+                                    {
+                                        // Third mode group; its keys differ from the first two
+                                        // only by their table strings, and the fields are parsed
+                                        // the same way.
+                                        item.Modes[2].Range =
+                                            MathHelpers.ParseFloatPair(value);
+                                    }
+                                    break;
+
+                                case 1810695360:
+                                    if (entryKey == StringTable.GetString48())
+                                    {
+                                        item.Modes[2].Style.Size =
+                                            Int32.Parse(value.Replace(StringTable.GetString59(), StringTable.GetString0()));
+                                    }
+                                    break;
+
+                                case 3920453670:
+                                    if (entryKey == StringTable.GetString49())
+                                    {
+                                        item.Modes[2].Style.Tint =
+                                            MathHelpers.ParseColor(value);
+                                    }
+                                    break;
+
+                                case 2053606766:
+                                    if (entryKey == StringTable.GetString50())
+                                    {
+                                        item.Modes[2].Style.Opacity =
+                                            float.Parse(value);
+                                    }
+                                    break;
+
+                                case 625037254:
+                                    if (entryKey == StringTable.GetString51())
+                                    {
+                                        item.Modes[2].Weight =
+                                            float.Parse(value);
+                                    }
+                                    break;
+
+                                case 3445508614:
+                                    if (entryKey == StringTable.GetString52())
+                                    {
+                                        item.Modes[2].Color =
+                                            new ColorValue(value);
+                                    }
+                                    break;
+
+                                case 954835470:
+                                    if (entryKey == StringTable.GetString53())
+                                    {
+                                        item.Modes[2].Offset.Position =
+                                            value == StringTable.GetString60() ? new Vector3(99, 99, 99) : MathHelpers.ParseVector3(value);
+                                    }
+                                    break;
+
+                                case 1704442030:
+                                    if (entryKey == StringTable.GetString54())
+                                    {
+                                        item.Modes[2].Offset.Rotation =
+                                            MathHelpers.ParseRotation(value);
+                                    }
+                                    break;
+
+                                case 3266677112:
+                                    if (entryKey == StringTable.GetString55())
+                                    {
+                                        item.Modes[2].Limits =
+                                            new RangeValue(value);
+                                    }
+                                    break;
+
+                                case 4147512398:
+                                    if (entryKey == StringTable.GetString56())
+                                    {
+                                        item.Modes[2].Speed =
+                                            float.Parse(value);
+                                    }
+                                    break;
+
+                                case 3131127820:
+                                    if (entryKey == StringTable.GetString57())
+                                    {
+                                        // Factor and Highlight sit outside the mode groups and
+                                        // apply to the item as a whole.
+                                        item.Factor =
+                                            float.Parse(value);
+                                    }
+                                    break;
+
+                                case 3944860313:
+                                    if (entryKey == StringTable.GetString58())
+                                    {
+                                        item.Highlight =
+                                            new ColorValue(value);
+                                    }
+                                    break;
+
+                                // Reached only when the hash matches no case. A key whose hash
+                                // matches a case but whose text differs leaves through that case's
+                                // break and is not logged.
+                                default:
+                                    // The message places the key between two table strings. The
+                                    // key is read again from the attribute, which gives the same
+                                    // text as entryKey. Loading carries on with the next entry
+                                    // after the warning.
+                                    Debug.LogWarning(
+                                        StringTable.GetString61() +
+                                        Document.ChildNodes[0].ChildNodes[1].ChildNodes[itemIndex].ChildNodes[entryIndex].Attributes.GetNamedItem(StringTable.GetString3()).Value +
+                                        StringTable.GetString62());
+                                    break;
+
+
+
+
+                            }
+                        }
+
+                    }
+                    // We've loaded the contents of the item; we add it to our list
+                    Items.Add(item);
+                }
+            }
+        }
+    }
+}
