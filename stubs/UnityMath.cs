@@ -156,7 +156,10 @@ namespace UnityEngine
         static float Wrap(float degrees)
         {
             degrees %= 360f;
-            return degrees < 0f ? degrees + 360f : degrees;
+            if (degrees < 0f)
+                degrees += 360f;
+            // A tiny negative angle rounds up to 360, which reads back as 0.
+            return degrees >= 360f ? 0f : degrees;
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(

@@ -1,4 +1,5 @@
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 // Information about this assembly is defined by the following attributes.
@@ -11,3 +12,7 @@ using System.Runtime.InteropServices;
 
 // The following GUID is for the ID of the typelib if this project is exposed to COM.
 [assembly: ComVisible(false)]
+
+// The example host and the tests write the settings file by the table's names.
+[assembly: InternalsVisibleTo("FpSwayHost")]
+[assembly: InternalsVisibleTo("FpSwayMod.Tests")]

@@ -1,8 +1,8 @@
 /*
  * Registers Harmony patches that replace first-person weapon sway, skip the zoom overlay for some
- * weapon models, and raise kickback flags. InitMod sets the settings path, loads settings and
- * textures, and only then applies every patch in this assembly. KickbackPatch writes flags into
- * WeaponAimPatch.AimState. UpdateSwayPatch reads WeaponAimPatch's aiming state, sight settings and
+ * weapon models, and restart the idle sway and zoom windows on each shot. InitMod sets the settings
+ * path, loads settings and textures, and only then applies every patch in this assembly.
+ * KickbackPatch sets the reset flags of WeaponAimPatch.WeaponSway and its AimZoom. UpdateSwayPatch reads WeaponAimPatch's aiming state, sight settings and
  * sensitivity, and keeps its smoothed sway in static fields.
  */
 using System;
@@ -73,7 +73,7 @@ namespace FpSwayMod
 			// ConfigPath must be set before Load, and both run before PatchAll because
 			// UpdateSwayPatch reads SettingsLoader.Defaults.
 			SettingsLoader.ConfigPath = Path.Combine(_modInstance.Path, StringTable.GetString66());
-			SettingsLoader.Load();
+			SettingsLoader.LoadSettings();
 			MathHelpers.LoadTextures();
 			new Harmony(type.ToString()).PatchAll(Assembly.GetExecutingAssembly());
 			Debug.Log(StringTable.GetString67());
@@ -85,13 +85,14 @@ namespace FpSwayMod
 	class KickbackPatch
 	{
 		/// <summary>
-		/// Always returns true, so the game still computes kickback; this only raises flags.
+		/// Always returns true, so the game still computes kickback; this only raises the flags that
+		/// restart the idle sway and zoom windows.
 		/// </summary>
 		public static bool Prefix()
 		{
 			KickbackHandled = true;
-			WeaponAimPatch.AimState.KickbackPending = true;
-			WeaponAimPatch.AimState.RecoilState.Active = true;
+			WeaponAimPatch.WeaponSway.ResetIdleTimer = true;
+			WeaponAimPatch.WeaponSway.AimZoom.ResetZoomTimer = true;
 			return true;
 		}
 
@@ -147,12 +148,12 @@ namespace FpSwayMod
 			{
 				lookScale = MathHelpers.Durations[(int)(WeaponAimPatch.CurrentSightType + 2)];
 			}
-			lookInput *= lookScale * WeaponAimPatch.Sensitivity.GetMultiplier();
+			lookInput *= lookScale * WeaponAimPatch.ZoomSensitivityScale;
 			if (WeaponAimPatch.IsAimingDownSights)
 			{
 				// While aiming, each look axis is clamped to ±SwayLimit times the same sensitivity
 				// multiplier; otherwise the sight's sway scale is ignored.
-				lookInput = MathHelpers.ClampVector2(lookInput, -(sight.SwayLimit * WeaponAimPatch.Sensitivity.GetMultiplier()), sight.SwayLimit * WeaponAimPatch.Sensitivity.GetMultiplier());
+				lookInput = MathHelpers.ClampVector2(lookInput, -(sight.SwayLimit * WeaponAimPatch.ZoomSensitivityScale), sight.SwayLimit * WeaponAimPatch.ZoomSensitivityScale);
 			}
 			else
 			{
@@ -165,7 +166,7 @@ namespace FpSwayMod
 			if (IsMoving && !WeaponAimPatch.IsAimingDownSights)
 			{
 				moveMultiplier = sway.MoveMultiplier;
-				pitchFactor = MathHelpers.AngleUtils.PitchFactor(MathHelpers.LocalPlayer.cameraTransform.localEulerAngles.x);
+				pitchFactor = MathHelpers.AngleUtils.InvertedAbsAngle(MathHelpers.LocalPlayer.cameraTransform.localEulerAngles.x);
 			}
 			// Position weights carry an extra 0.02 factor, so PositionSway.x = 1 gives -0.0005 per
 			// unit of input before the multipliers.

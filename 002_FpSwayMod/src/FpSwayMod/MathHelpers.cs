@@ -201,10 +201,10 @@ namespace FpSwayMod
     
         public enum PlayerState
         {
-            Unknown = -1,
-            Idle = 0,
-            Walking = 1,
-            Running = 2,
+            off = -1,
+            ironsights = 0,
+            rds = 1,
+            riflescope = 2,
         }
     }
 }

@@ -86,7 +86,7 @@ namespace FpSwayMod
                                 // bool.Parse accepts only the words true or false, ignoring case
                                 // and surrounding white space; anything else throws a
                                 // FormatException.
-                                Defaults.Enabled = bool.Parse(value);
+                                Defaults.ShowOverlay = bool.Parse(value);
                             }
                             break;
 
@@ -111,9 +111,9 @@ namespace FpSwayMod
                         case 63116268:
                             if (key == StringTable.GetString7())
                             {
-                                // Global position, rotation and their aim and run variants all use
-                                // ParseVector3, so they share one three-component text format.
-                                Defaults.Global.Position =
+                                // The sway weights and their bounds all use ParseVector3, so they
+                                // share one three-component text format.
+                                Defaults.Sway.PositionSway =
                                     MathHelpers.ParseVector3(value);
                             }
                             break;
@@ -121,7 +121,7 @@ namespace FpSwayMod
                         case 2239227747:
                             if (key == StringTable.GetString8())
                             {
-                                Defaults.Global.Rotation =
+                                Defaults.Sway.PositionMin =
                                     MathHelpers.ParseVector3(value);
                             }
                             break;
@@ -129,7 +129,7 @@ namespace FpSwayMod
                         case 2072731485:
                             if (key == StringTable.GetString9())
                             {
-                                Defaults.Global.AimPosition =
+                                Defaults.Sway.PositionMax =
                                     MathHelpers.ParseVector3(value);
                             }
                             break;
@@ -138,9 +138,9 @@ namespace FpSwayMod
                             if (key == StringTable.GetString10())
                             {
                                 // float.Parse reads the number with the current culture's format
-                                // and throws on text it cannot read. AimSpeed and RunSpeed follow
+                                // and throws on text it cannot read. RotationSmoothing and MoveMultiplier follow
                                 // the same rule.
-                                Defaults.Global.Speed = 
+                                Defaults.Sway.PositionSmoothing = 
                                     float.Parse(value);
                             }
                             break;
@@ -148,7 +148,7 @@ namespace FpSwayMod
                         case 569581327:
                             if (key == StringTable.GetString11())
                             {
-                                Defaults.Global.AimRotation =
+                                Defaults.Sway.RotationSway =
                                     MathHelpers.ParseVector3(value);
                             }
                             break;
@@ -156,7 +156,7 @@ namespace FpSwayMod
                         case 3073248556:
                             if (key == StringTable.GetString12())
                             {
-                                Defaults.Global.RunPosition =
+                                Defaults.Sway.RotationMin =
                                     MathHelpers.ParseVector3(value);
                             }
                             break;
@@ -164,7 +164,7 @@ namespace FpSwayMod
                         case 3306855294:
                             if (key == StringTable.GetString13())
                             {
-                                Defaults.Global.RunRotation =
+                                Defaults.Sway.RotationMax =
                                     MathHelpers.ParseVector3(value);
                             }
                             break;
@@ -172,7 +172,7 @@ namespace FpSwayMod
                         case 553284403:
                             if (key == StringTable.GetString14())
                             {
-                                Defaults.Global.AimSpeed =
+                                Defaults.Sway.RotationSmoothing =
                                     float.Parse(value);
                             }
                             break;
@@ -180,7 +180,7 @@ namespace FpSwayMod
                         case 3281566774:
                             if (key == StringTable.GetString15())
                             {
-                                Defaults.Global.RunSpeed =
+                                Defaults.Sway.MoveMultiplier =
                                     float.Parse(value);
                             }
                             break;
@@ -227,7 +227,7 @@ namespace FpSwayMod
                                 case 1387494965:
                                     if (entryKey == StringTable.GetString20())
                                     {
-                                        item.Position =
+                                        item.HipOffset =
                                             MathHelpers.ParseVector3(value);
                                     }
                                     break;
@@ -243,10 +243,11 @@ namespace FpSwayMod
                                 case 539534841:
                                     if (entryKey == StringTable.GetString22())
                                     {
-                                        // Label, Options, Limits and the colour fields store
+                                        // Sway, Options, Zoom and the colour fields store
                                         // wrapper objects built from the raw string, while
-                                        // Category and Description keep the string as given.
-                                        item.Label =
+                                        // SightMeshName and ConstraintSourceName keep the string
+                                        // as given.
+                                        item.Sway =
                                             new TextValue(value);
                                     }
                                     break;
@@ -263,7 +264,7 @@ namespace FpSwayMod
                                     if (entryKey == StringTable.GetString24())
                                     {
                                         // Stored verbatim, with no trimming or validation.
-                                        item.Category =
+                                        item.SightMeshName =
                                             value;
                                     }
                                     break;
@@ -271,7 +272,7 @@ namespace FpSwayMod
                                 case 3419176595:
                                     if (entryKey == StringTable.GetString25())
                                     {
-                                        item.Description =
+                                        item.ConstraintSourceName =
                                             value;
                                     }
                                     break;
@@ -279,7 +280,7 @@ namespace FpSwayMod
                                 case 3554763572:
                                     if (entryKey == StringTable.GetString26())
                                     {
-                                        item.Scale =
+                                        item.ModelRotation =
                                             MathHelpers.ParseVector3(value);
                                     }
                                     break;
@@ -288,11 +289,11 @@ namespace FpSwayMod
 
                                     if (entryKey == StringTable.GetString27())
                                     {
-                                        // Entries for modes 0, 1 and 2 form three parallel groups
-                                        // with the same fields. Modes must hold at least three
-                                        // elements, or these assignments throw. Range takes a pair
+                                        // Entries for sights 0, 1 and 2 form three parallel groups
+                                        // with the same fields. Sights must hold at least three
+                                        // elements, or these assignments throw. Fov takes a pair
                                         // of floats from one string.
-                                        item.Modes[0].Range =
+                                        item.Sights[0].Fov =
                                             MathHelpers.ParseFloatPair(value);
                                     }
                                     break;
@@ -304,7 +305,7 @@ namespace FpSwayMod
                                         // the integer parse. Int32.Parse throws on non-digit text
                                         // and on values outside the Int32 range, for example
                                         // 3000000000.
-                                        item.Modes[0].Style.Size = 
+                                        item.Sights[0].Reticle.TextureIndex = 
                                             Int32.Parse(value.Replace(StringTable.GetString59(), StringTable.GetString0()));
                                     }
                                     break;
@@ -312,10 +313,10 @@ namespace FpSwayMod
                                 case 343912648:
                                     if (entryKey == StringTable.GetString29())
                                     {
-                                        // Tint goes through ParseColor, while the Color field
+                                        // Reticle.Color goes through ParseColor, while the Color field
                                         // below wraps the raw string in ColorValue, so the two
                                         // colour fields are read by different code.
-                                        item.Modes[0].Style.Tint =
+                                        item.Sights[0].Reticle.Color =
                                             MathHelpers.ParseColor(value);
                                     }
                                     break;
@@ -323,7 +324,7 @@ namespace FpSwayMod
                                 case 2098176140:
                                     if (entryKey == StringTable.GetString30())
                                     {
-                                        item.Modes[0].Style.Opacity =
+                                        item.Sights[0].Reticle.Size =
                                             float.Parse(value);
                                     }
                                     break;
@@ -331,9 +332,9 @@ namespace FpSwayMod
                                 case 2326757032:
                                     if (entryKey == StringTable.GetString31())
                                     {
-                                        // Weight, Opacity and Speed in every mode parse as floats
-                                        // under the same culture rules as the global speeds.
-                                        item.Modes[0].Weight =
+                                        // ReticleDepth, Reticle.Size and AimKick in every sight parse
+                                        // as floats under the same culture rules as the global ones.
+                                        item.Sights[0].ReticleDepth =
                                             float.Parse(value);
                                     }
                                     break;
@@ -341,7 +342,7 @@ namespace FpSwayMod
                                 case 3522790384:
                                     if (entryKey == StringTable.GetString32())
                                     {
-                                        item.Modes[0].Color =
+                                        item.Sights[0].Color =
                                             new ColorValue(value);
                                     }
                                     break;
@@ -350,10 +351,10 @@ namespace FpSwayMod
                                     if (entryKey == StringTable.GetString33())
                                     {
                                         // A value equal to one table string is treated as a
-                                        // marker. For mode 0 it gives the zero vector, while modes
+                                        // marker. For sight 0 it gives the zero vector, while sights
                                         // 1 and 2 turn the same marker into (99, 99, 99). Any
                                         // other value is parsed as three components.
-                                        item.Modes[0].Offset.Position =
+                                        item.Sights[0].Parallax.Scale =
                                             value == StringTable.GetString60() ? new Vector3(0, 0, 0) : MathHelpers.ParseVector3(value);
                                     }
                                     break;
@@ -361,20 +362,19 @@ namespace FpSwayMod
                                 case 878642884:
                                     if (entryKey == StringTable.GetString34())
                                     {
-                                        // Rotation offsets use ParseRotation rather than
-                                        // ParseVector3, so they accept whatever format that helper
-                                        // reads.
-                                        item.Modes[0].Offset.Rotation =
-                                            MathHelpers.ParseRotation(value);
+                                        // Fades use ParseFloatQuad rather than ParseVector3:
+                                        // four numbers, read as a horizontal and a vertical pair.
+                                        item.Sights[0].Parallax.Fade =
+                                            MathHelpers.ParseFloatQuad(value);
                                     }
                                     break;
 
                                 case 1548539526:
                                     if (entryKey == StringTable.GetString35())
                                     {
-                                        // Limits are built from the raw string by the RangeValue
+                                        // Zoom values are built from the raw string by the RangeValue
                                         // constructor.
-                                        item.Modes[0].Limits =
+                                        item.Sights[0].Zoom =
                                             new RangeValue(value);
                                     }
                                     break;
@@ -382,7 +382,7 @@ namespace FpSwayMod
                                 case 1330362664:
                                     if (entryKey == StringTable.GetString36())
                                     {
-                                        item.Modes[0].Speed =
+                                        item.Sights[0].AimKick =
                                             float.Parse(value);
                                     }
                                     break;
@@ -390,7 +390,7 @@ namespace FpSwayMod
                                 case 4110143477:
                                     if (entryKey == StringTable.GetString37())
                                     {
-                                        item.Modes[1].Range =
+                                        item.Sights[1].Fov =
                                             MathHelpers.ParseFloatPair(value);
                                     }
                                     break;
@@ -398,7 +398,7 @@ namespace FpSwayMod
                                 case 3685819068:
                                     if (entryKey == StringTable.GetString38())
                                     {
-                                        item.Modes[1].Style.Size =
+                                        item.Sights[1].Reticle.TextureIndex =
                                             Int32.Parse(value.Replace(StringTable.GetString59(), StringTable.GetString0()));
                                     }
                                     break;
@@ -406,7 +406,7 @@ namespace FpSwayMod
                                 case 1491136530:
                                     if (entryKey == StringTable.GetString39())
                                     {
-                                        item.Modes[1].Style.Tint =
+                                        item.Sights[1].Reticle.Color =
                                             MathHelpers.ParseColor(value);
                                     }
                                     break;
@@ -414,7 +414,7 @@ namespace FpSwayMod
                                 case 2044237554:
                                     if (entryKey == StringTable.GetString40())
                                     {
-                                        item.Modes[1].Style.Opacity =
+                                        item.Sights[1].Reticle.Size =
                                             float.Parse(value);
                                     }
                                     break;
@@ -422,7 +422,7 @@ namespace FpSwayMod
                                 case 1238258242:
                                     if (entryKey == StringTable.GetString41())
                                     {
-                                        item.Modes[1].Weight =
+                                        item.Sights[1].ReticleDepth =
                                             float.Parse(value);
                                     }
                                     break;
@@ -430,7 +430,7 @@ namespace FpSwayMod
                                 case 191350754:
                                     if (entryKey == StringTable.GetString42())
                                     {
-                                        item.Modes[1].Color =
+                                        item.Sights[1].Color =
                                             new ColorValue(value);
                                     }
                                     break;
@@ -438,9 +438,9 @@ namespace FpSwayMod
                                 case 612609146:
                                     if (entryKey == StringTable.GetString43())
                                     {
-                                        // The same marker string as in mode 0 yields (99, 99, 99)
+                                        // The same marker string as in sight 0 yields (99, 99, 99)
                                         // here rather than zero.
-                                        item.Modes[1].Offset.Position =
+                                        item.Sights[1].Parallax.Scale =
                                             value == StringTable.GetString60() ? new Vector3(99, 99, 99) : MathHelpers.ParseVector3(value);
                                     }
                                     break;
@@ -448,15 +448,15 @@ namespace FpSwayMod
                                 case 2570868626:
                                     if (entryKey == StringTable.GetString44())
                                     {
-                                        item.Modes[1].Offset.Rotation =
-                                            MathHelpers.ParseRotation(value);
+                                        item.Sights[1].Parallax.Fade =
+                                            MathHelpers.ParseFloatQuad(value);
                                     }
                                     break;
 
                                 case 3650013404:
                                     if (entryKey == StringTable.GetString45())
                                     {
-                                        item.Modes[1].Limits =
+                                        item.Sights[1].Zoom =
                                             new RangeValue(value);
                                     }
                                     break;
@@ -464,7 +464,7 @@ namespace FpSwayMod
                                 case 402477010:
                                     if (entryKey == StringTable.GetString46())
                                     {
-                                        item.Modes[1].Speed =
+                                        item.Sights[1].AimKick =
                                             float.Parse(value);
                                     }
                                     break;
@@ -472,10 +472,10 @@ namespace FpSwayMod
                                 case 2208200673:
                                     if (entryKey == StringTable.GetString47())
                                     {
-                                        // Third mode group; its keys differ from the first two
+                                        // Third sight group; its keys differ from the first two
                                         // only by their table strings, and the fields are parsed
                                         // the same way.
-                                        item.Modes[2].Range =
+                                        item.Sights[2].Fov =
                                             MathHelpers.ParseFloatPair(value);
                                     }
                                     break;
@@ -483,7 +483,7 @@ namespace FpSwayMod
                                 case 1810695360:
                                     if (entryKey == StringTable.GetString48())
                                     {
-                                        item.Modes[2].Style.Size =
+                                        item.Sights[2].Reticle.TextureIndex =
                                             Int32.Parse(value.Replace(StringTable.GetString59(), StringTable.GetString0()));
                                     }
                                     break;
@@ -491,7 +491,7 @@ namespace FpSwayMod
                                 case 3920453670:
                                     if (entryKey == StringTable.GetString49())
                                     {
-                                        item.Modes[2].Style.Tint =
+                                        item.Sights[2].Reticle.Color =
                                             MathHelpers.ParseColor(value);
                                     }
                                     break;
@@ -499,7 +499,7 @@ namespace FpSwayMod
                                 case 2053606766:
                                     if (entryKey == StringTable.GetString50())
                                     {
-                                        item.Modes[2].Style.Opacity =
+                                        item.Sights[2].Reticle.Size =
                                             float.Parse(value);
                                     }
                                     break;
@@ -507,7 +507,7 @@ namespace FpSwayMod
                                 case 625037254:
                                     if (entryKey == StringTable.GetString51())
                                     {
-                                        item.Modes[2].Weight =
+                                        item.Sights[2].ReticleDepth =
                                             float.Parse(value);
                                     }
                                     break;
@@ -515,7 +515,7 @@ namespace FpSwayMod
                                 case 3445508614:
                                     if (entryKey == StringTable.GetString52())
                                     {
-                                        item.Modes[2].Color =
+                                        item.Sights[2].Color =
                                             new ColorValue(value);
                                     }
                                     break;
@@ -523,7 +523,7 @@ namespace FpSwayMod
                                 case 954835470:
                                     if (entryKey == StringTable.GetString53())
                                     {
-                                        item.Modes[2].Offset.Position =
+                                        item.Sights[2].Parallax.Scale =
                                             value == StringTable.GetString60() ? new Vector3(99, 99, 99) : MathHelpers.ParseVector3(value);
                                     }
                                     break;
@@ -531,15 +531,15 @@ namespace FpSwayMod
                                 case 1704442030:
                                     if (entryKey == StringTable.GetString54())
                                     {
-                                        item.Modes[2].Offset.Rotation =
-                                            MathHelpers.ParseRotation(value);
+                                        item.Sights[2].Parallax.Fade =
+                                            MathHelpers.ParseFloatQuad(value);
                                     }
                                     break;
 
                                 case 3266677112:
                                     if (entryKey == StringTable.GetString55())
                                     {
-                                        item.Modes[2].Limits =
+                                        item.Sights[2].Zoom =
                                             new RangeValue(value);
                                     }
                                     break;
@@ -547,7 +547,7 @@ namespace FpSwayMod
                                 case 4147512398:
                                     if (entryKey == StringTable.GetString56())
                                     {
-                                        item.Modes[2].Speed =
+                                        item.Sights[2].AimKick =
                                             float.Parse(value);
                                     }
                                     break;
@@ -555,9 +555,9 @@ namespace FpSwayMod
                                 case 3131127820:
                                     if (entryKey == StringTable.GetString57())
                                     {
-                                        // Factor and Highlight sit outside the mode groups and
+                                        // AimFov and DefaultColor sit outside the sight groups and
                                         // apply to the item as a whole.
-                                        item.Factor =
+                                        item.AimFov =
                                             float.Parse(value);
                                     }
                                     break;
@@ -565,7 +565,7 @@ namespace FpSwayMod
                                 case 3944860313:
                                     if (entryKey == StringTable.GetString58())
                                     {
-                                        item.Highlight =
+                                        item.DefaultColor =
                                             new ColorValue(value);
                                     }
                                     break;

@@ -564,7 +564,7 @@ namespace FpSwayMod
             public static UnityEngine.Vector3 LastRotation = UnityEngine.Vector3.zero;
 
             /// <summary>
-            /// Order matters: targets are reset, pitch and idle sway add to them, the camera moves
+            /// Order matters: targets are reset, pitch, idle and move sway add to them, the camera moves
             /// toward them, and then the aim zoom can override the camera position.
             /// </summary>
             public static void Update(ref EntityPlayerLocal player)
@@ -621,7 +621,7 @@ namespace FpSwayMod
             {
                 if (!WeaponAimPatch.IsAimingDownSights && WeaponAimPatch.WeaponData != null)
                 {
-                    float pitch = MathHelpers.AngleUtils.NormalizePitch(player.cameraTransform.localEulerAngles.x);
+                    float pitch = MathHelpers.AngleUtils.NormalizeAngle(player.cameraTransform.localEulerAngles.x);
                     // While running with a camera pitch of 270 or more, the factor is forced to 0,
                     // which gives the PitchWeights[0] weight.
                     if (player.MovementRunning && player.cameraTransform.localEulerAngles.x >= 270f) pitch = 0f;
@@ -654,7 +654,7 @@ namespace FpSwayMod
                         float weight = UnityEngine.Mathf.Lerp(
                             WeaponAimPatch.WeaponData.Sway.IdlePitchWeights[0],
                             WeaponAimPatch.WeaponData.Sway.IdlePitchWeights[1],
-                            MathHelpers.AngleUtils.NormalizePitch(player.cameraTransform.localEulerAngles.x));
+                            MathHelpers.AngleUtils.NormalizeAngle(player.cameraTransform.localEulerAngles.x));
                         // In the last second the weight fades linearly: at 5.5 s it is halved, and
                         // at 6 s the branch stops.
                         if (UnityEngine.Time.time - idleStartTime > 5f)
@@ -666,6 +666,25 @@ namespace FpSwayMod
                         TargetPosition += WeaponAimPatch.WeaponData.Sway.PositionOffset * weight;
                     }
                     else IsIdleSwaying = false;
+                }
+            }
+
+            /// <summary>
+            /// Move sway at the hip while the player moves: walking adds the weapon's Rotation
+            /// entry to the rotation target; running adds instead the first three Options numbers
+            /// to the rotation target and the next three to the position target.
+            /// </summary>
+            public static void ApplyMoveSway(ref EntityPlayerLocal player)
+            {
+                if (!WeaponAimPatch.IsAimingDownSights && WeaponAimPatch.WeaponData != null && WeaponAimPatch.IsMoving)
+                {
+                    if (player.MovementRunning)
+                    {
+                        var options = WeaponAimPatch.WeaponData.Options.Values;
+                        TargetRotation += new UnityEngine.Vector3(options[0], options[1], options[2]);
+                        TargetPosition += new UnityEngine.Vector3(options[3], options[4], options[5]);
+                    }
+                    else TargetRotation += WeaponAimPatch.WeaponData.Rotation;
                 }
             }
 

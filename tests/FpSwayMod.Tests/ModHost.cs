@@ -1,0 +1,68 @@
+using System.Globalization;
+using FpSwayHost;
+using FpSwayMod;
+using static FpSwayHost.SettingsFile;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace FpSwayMod.Tests;
+
+/// <summary>
+/// Plays the game's part as the example does: a mod folder with a settings file written at run
+/// time. InitMod runs once per process, since each call patches again; later starts load the
+/// settings alone.
+/// </summary>
+static class ModHost
+{
+    public static readonly string Folder = Path.Combine(AppContext.BaseDirectory, "Mod");
+    public static readonly string SettingsPath = Path.Combine(Folder, Text(66));
+    static bool started;
+
+    public static void Start(SettingsFile file = null)
+    {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        Directory.CreateDirectory(Folder);
+        (file ?? Sample()).Save(SettingsPath);
+        if (started)
+        {
+            SettingsLoader.ConfigPath = SettingsPath;
+            SettingsLoader.LoadSettings();
+            return;
+        }
+        new ModEntry().InitMod(new Mod { Path = Folder });
+        started = true;
+    }
+
+    /// <summary>The example's scene, started, holding the rifle with these mods fitted, after one still frame.</summary>
+    public static Scene Scene(string weapon = "rifle", params int[] mods)
+    {
+        Start();
+        var scene = new Scene();
+        scene.Hold(weapon);
+        scene.Fit(mods);
+        scene.Frame();
+        return scene;
+    }
+
+    public static void Frames(this Scene scene, int count)
+    {
+        for (int i = 0; i < count; i++)
+            scene.Frame();
+    }
+
+    public static string Capture(Action action)
+    {
+        var output = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+}
