@@ -1,4 +1,6 @@
 using System.Globalization;
+using UnityEngine;
+using Xunit;
 using FpSwayHost;
 using FpSwayMod;
 using static FpSwayHost.SettingsFile;
@@ -33,10 +35,14 @@ static class ModHost
         started = true;
     }
 
-    /// <summary>The example's scene, started, holding the rifle with these mods fitted, after one still frame.</summary>
+    /// <summary>
+    /// The example's scene, started, holding a weapon with these mods fitted, after one still
+    /// frame; the clock moves on well past any idle or zoom window that an earlier shot opened.
+    /// </summary>
     public static Scene Scene(string weapon = "rifle", params int[] mods)
     {
         Start();
+        Time.time += 100;
         var scene = new Scene();
         scene.Hold(weapon);
         scene.Fit(mods);
@@ -49,6 +55,9 @@ static class ModHost
         for (int i = 0; i < count; i++)
             scene.Frame();
     }
+
+    public static void Near(Vector3 expected, Vector3 actual) =>
+        Assert.True((expected - actual).magnitude < 1e-4f, $"expected {expected}, got {actual}");
 
     public static string Capture(Action action)
     {
