@@ -43,6 +43,8 @@ static class ModHost
     {
         Start();
         Time.time += 100;
+        // The crouch blend is the mod's static state: a new scene starts standing.
+        WeaponAimPatch.CrouchBlend.Blend = 0;
         var scene = new Scene();
         scene.Hold(weapon);
         scene.Fit(mods);
