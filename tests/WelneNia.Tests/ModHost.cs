@@ -42,22 +42,6 @@ static class ModHost
         });
     }
 
-    public static string Capture(Action action)
-    {
-        var output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return output.ToString();
-    }
-
     public static string Wandering(Vector3 at) => Capture(() => new AIWanderingHordeSpawner(new AIDirector(),
         AIWanderingHordeSpawner.SpawnType.Horde, null, new List<AIDirectorPlayerState>(), 0, at, Vector3.zero, Vector3.zero));
 

@@ -2,8 +2,9 @@
  * Registers Harmony patches that replace first-person weapon sway, skip the zoom overlay for some
  * weapon models, and restart the idle sway and zoom windows on each shot. InitMod sets the settings
  * path, loads settings and textures, and only then applies every patch in this assembly.
- * KickbackPatch sets the reset flags of WeaponAimPatch.WeaponSway and its AimZoom. UpdateSwayPatch reads WeaponAimPatch's aiming state, sight settings and
- * sensitivity, and keeps its smoothed sway in static fields.
+ * KickbackPatch sets the reset flags of WeaponAimPatch.WeaponSway and its AimZoom. UpdateSwayPatch
+ * reads WeaponAimPatch's aiming state, sight settings and sensitivity, and keeps its smoothed sway
+ * in static fields.
  */
 using System;
 using System.IO;
@@ -70,7 +71,7 @@ namespace FpSwayMod
 			Type type = base.GetType();
 
 			Debug.Log(StringTable.GetString65() + ((type != null) ? type.ToString() : null));
-			// ConfigPath must be set before Load, and both run before PatchAll because
+			// ConfigPath must be set before LoadSettings, and both run before PatchAll because
 			// UpdateSwayPatch reads SettingsLoader.Defaults.
 			SettingsLoader.ConfigPath = Path.Combine(_modInstance.Path, StringTable.GetString66());
 			SettingsLoader.LoadSettings();

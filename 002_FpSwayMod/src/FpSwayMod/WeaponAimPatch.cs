@@ -564,8 +564,8 @@ namespace FpSwayMod
             public static UnityEngine.Vector3 LastRotation = UnityEngine.Vector3.zero;
 
             /// <summary>
-            /// Order matters: targets are reset, pitch, idle and move sway add to them, the camera moves
-            /// toward them, and then the aim zoom can override the camera position.
+            /// Order matters: targets are reset, pitch, idle and move sway add to them, the camera
+            /// moves toward them, and then the aim zoom can override the camera position.
             /// </summary>
             public static void Update(ref EntityPlayerLocal player)
             {
