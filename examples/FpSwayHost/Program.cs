@@ -47,8 +47,8 @@ while ((line = Console.ReadLine()) != null)
         case "shoot": scene.Shoot(); break;
         case "overlay": scene.Overlay(); break;
         case "run":
-            for (int i = int.Parse(words[1]); i > 0; i--, frame++)
-                scene.Frame();
+            scene.Frames(int.Parse(words[1]));
+            frame += int.Parse(words[1]);
             Show();
             break;
         default: Console.WriteLine("unknown command: " + line); break;

@@ -101,6 +101,12 @@ public class Scene
         Player.vp_FPWeapon.UpdateSwaying();
     }
 
+    public void Frames(int count)
+    {
+        for (int i = 0; i < count; i++)
+            Frame();
+    }
+
     public void Shoot() => new ItemActionAttack().GetKickbackForce(Player.cameraTransform.forward);
 
     public void Overlay() => new ItemActionZoom().OnScreenOverlay(new ItemActionData { invData = Player.inventory.holdingItemData });

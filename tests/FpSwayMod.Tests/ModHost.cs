@@ -52,12 +52,6 @@ static class ModHost
         return scene;
     }
 
-    public static void Frames(this Scene scene, int count)
-    {
-        for (int i = 0; i < count; i++)
-            scene.Frame();
-    }
-
     public static void Near(Vector3 expected, Vector3 actual) =>
         Assert.True((expected - actual).magnitude < 1e-4f, $"expected {expected}, got {actual}");
 }
