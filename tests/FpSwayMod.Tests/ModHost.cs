@@ -1,4 +1,3 @@
-using System.Globalization;
 using UnityEngine;
 using Xunit;
 using FpSwayHost;
@@ -22,7 +21,6 @@ static class ModHost
 
     public static void Start(SettingsFile file = null)
     {
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Directory.CreateDirectory(Folder);
         (file ?? Sample()).Save(SettingsPath);
         if (started)

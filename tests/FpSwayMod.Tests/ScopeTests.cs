@@ -117,5 +117,10 @@ public class ScopeTests
         scene.Fit();
         scene.Frame();
         Assert.False(Shown(scene, 73));
+        // A weapon taken up while aiming with no sight hides it on its first frame.
+        scene.Player.AimingGun = true;
+        scene.Hold("pistol");
+        Assert.DoesNotContain("ERR", Capture(scene.Frame));
+        Assert.False(Shown(scene, 73));
     }
 }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Reflection;
 using FpSwayHost;
 using HarmonyLib;
@@ -94,6 +95,21 @@ public class SettingsTests
         Assert.Equal(Text(0), pistol.ConstraintSourceName);
         // The light offset's marker is zero for the first sight and 99s for the others.
         Assert.All(SettingsLoader.Items[2].Sights.Skip(1), sight => Assert.Equal(new Vector3(99, 99, 99), sight.Parallax.Scale));
+    }
+
+    [Fact]
+    public void CommaDecimalCultureReadsTheSameNumbers()
+    {
+        CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
+        try
+        {
+            GlobalSettingsLandWhereTheSwayReadsThem();
+            WeaponEntriesLandWhereTheWeaponViewReadsThem();
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        }
     }
 
     [Fact]

@@ -173,10 +173,10 @@ namespace FpSwayMod
 			// unit of input before the multipliers.
 			PositionSwayVel.x = Mathf.SmoothDamp(PositionSwayVel.x, lookInput.x * (sway.PositionSway.x * -0.025f * 0.02f) * moveMultiplier * pitchFactor * swayScale.x, ref RotationSmoothVel.x, MathHelpers.BlendFactor * sway.PositionSmoothing);
 			PositionSwayVel.y = Mathf.SmoothDamp(PositionSwayVel.y, lookInput.y * (sway.PositionSway.y * -0.025f * 0.02f) * moveMultiplier * pitchFactor * swayScale.y, ref RotationSmoothVel.y, MathHelpers.BlendFactor * sway.PositionSmoothing);
-			PositionSwayVel.z = Mathf.SmoothDamp(PositionSwayVel.z, lookInput.y * (sway.PositionSway.z * -0.025f * 0.02f) * moveMultiplier * pitchFactor * swayScale.y, ref RotationSmoothVel.z, MathHelpers.BlendFactor * sway.RotationSmoothing);
+			PositionSwayVel.z = Mathf.SmoothDamp(PositionSwayVel.z, lookInput.y * (sway.PositionSway.z * -0.025f * 0.02f) * moveMultiplier * pitchFactor * swayScale.y, ref RotationSmoothVel.z, MathHelpers.BlendFactor * sway.PositionSmoothing);
 			RotationSwayVel.x = Mathf.SmoothDamp(RotationSwayVel.x, lookInput.y * (sway.RotationSway.x * -0.025f) * moveMultiplier * pitchFactor * swayScale.y, ref PositionSmoothVel.x, MathHelpers.BlendFactor * sway.RotationSmoothing);
 			RotationSwayVel.y = Mathf.SmoothDamp(RotationSwayVel.y, lookInput.x * (sway.RotationSway.y * -0.025f) * moveMultiplier * pitchFactor * swayScale.x, ref PositionSmoothVel.y, MathHelpers.BlendFactor * sway.RotationSmoothing);
-			RotationSwayVel.z = Mathf.SmoothDamp(RotationSwayVel.z, lookInput.x * (sway.RotationSway.z * -0.025f) * moveMultiplier * pitchFactor * swayScale.x, ref PositionSmoothVel.z, MathHelpers.BlendFactor);
+			RotationSwayVel.z = Mathf.SmoothDamp(RotationSwayVel.z, lookInput.x * (sway.RotationSway.z * -0.025f) * moveMultiplier * pitchFactor * swayScale.x, ref PositionSmoothVel.z, MathHelpers.BlendFactor * sway.RotationSmoothing);
 			PositionSwayVel = MathHelpers.ClampVector3(PositionSwayVel, sway.PositionMin, sway.PositionMax);
 			RotationSwayVel = MathHelpers.ClampVector3(RotationSwayVel, sway.RotationMin, sway.RotationMax);
 			if (!PivotsReset && WeaponAimPatch.IsAimingDownSights)

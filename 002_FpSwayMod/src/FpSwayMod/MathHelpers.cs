@@ -6,6 +6,7 @@
  * match the constructor order. LoadTextures must run before Textures is read by index, and
  * LocalPlayer stays null until SetLocalPlayer is called.
  */
+using System.Globalization;
 using App.Text;
 
 namespace FpSwayMod
@@ -82,13 +83,13 @@ namespace FpSwayMod
     
         public static UnityEngine.Vector3 ParseVector3(string text)
         {
-            // float.Parse uses the current culture; fewer than three fields throws
+            // float.Parse reads dot decimals in any culture; fewer than three fields throws
             // IndexOutOfRangeException, extra fields are ignored, and non-numeric text throws
             // FormatException.
             text = text.Replace(StringTable.GetString63(), StringTable.GetString0());
             var parts = text.Split(',');
-            return new UnityEngine.Vector3(float.Parse(parts[0]), 
-                float.Parse(parts[1]), float.Parse(parts[2]));
+            return new UnityEngine.Vector3(float.Parse(parts[0], CultureInfo.InvariantCulture), 
+                float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture));
         }
         
         public static UnityEngine.Color ParseColor(string text)
@@ -97,17 +98,17 @@ namespace FpSwayMod
             var parts = text.Split(',');
             // Channels of 0 to 255 are scaled to Unity's 0 to 1 range, with alpha fixed at 1 and
             // no clamping: "255,128,0" gives (1, about 0.502, 0, 1).
-            return new UnityEngine.Color(float.Parse(parts[0]) / 255.0f,
-                float.Parse(parts[1]) / 255.0f, 
-                float.Parse(parts[2]) / 255.0f, 1.0f);
+            return new UnityEngine.Color(float.Parse(parts[0], CultureInfo.InvariantCulture) / 255.0f,
+                float.Parse(parts[1], CultureInfo.InvariantCulture) / 255.0f, 
+                float.Parse(parts[2], CultureInfo.InvariantCulture) / 255.0f, 1.0f);
         }
     
         public static FloatPair ParseFloatPair(string text)
         {
             text = text.Replace(StringTable.GetString63(), StringTable.GetString0());
             var parts = text.Split(',');
-            return new FloatPair(float.Parse(parts[0]),
-                float.Parse(parts[1]));
+            return new FloatPair(float.Parse(parts[0], CultureInfo.InvariantCulture),
+                float.Parse(parts[1], CultureInfo.InvariantCulture));
         }
     
         public static FloatTypes.FloatQuad ParseFloatQuad(string text)
@@ -115,10 +116,10 @@ namespace FpSwayMod
             text = text.Replace(StringTable.GetString63(), StringTable.GetString0());
             var parts = text.Split(',');
             return new FloatTypes.FloatQuad(
-                float.Parse(parts[0]),
-                float.Parse(parts[1]),
-                float.Parse(parts[2]),
-                float.Parse(parts[3]));
+                float.Parse(parts[0], CultureInfo.InvariantCulture),
+                float.Parse(parts[1], CultureInfo.InvariantCulture),
+                float.Parse(parts[2], CultureInfo.InvariantCulture),
+                float.Parse(parts[3], CultureInfo.InvariantCulture));
         }
     
         public static SettingsDefaults.Presets.SwayConfig ParseConfig(string text)
@@ -129,9 +130,9 @@ namespace FpSwayMod
             var parts = text.Split(',');
             return new SettingsDefaults.Presets.SwayConfig(
                 bool.Parse(parts[0]), 
-                new UnityEngine.Vector2(float.Parse(parts[1]), float.Parse(parts[2])),
-                new FloatRange(float.Parse(parts[3]), float.Parse(parts[4])),
-                new UnityEngine.Vector2(float.Parse(parts[5]), float.Parse(parts[6])), float.Parse(parts[7]));
+                new UnityEngine.Vector2(float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture)),
+                new FloatRange(float.Parse(parts[3], CultureInfo.InvariantCulture), float.Parse(parts[4], CultureInfo.InvariantCulture)),
+                new UnityEngine.Vector2(float.Parse(parts[5], CultureInfo.InvariantCulture), float.Parse(parts[6], CultureInfo.InvariantCulture)), float.Parse(parts[7], CultureInfo.InvariantCulture));
         }
         
         public static float DegToRad(float degrees)

@@ -1,10 +1,11 @@
 /*
  * The values SettingsLoader builds from an entry's text. Each reads comma-separated numbers the
  * way the MathHelpers parsers do: one table string is swapped for another first, then the fields
- * are read by position in the order the type declares them, with the current culture's float
- * format. Too few numbers throw IndexOutOfRangeException and non-numeric text FormatException.
+ * are read by position in the order the type declares them, with dot decimals in any
+ * culture. Too few numbers throw IndexOutOfRangeException and non-numeric text FormatException.
  */
 using System;
+using System.Globalization;
 using App.Text;
 using UnityEngine;
 
@@ -60,7 +61,7 @@ namespace FpSwayMod
         public static float[] Parse(string text)
         {
             text = text.Replace(StringTable.GetString63(), StringTable.GetString0());
-            return Array.ConvertAll(text.Split(','), float.Parse);
+            return Array.ConvertAll(text.Split(','), part => float.Parse(part, CultureInfo.InvariantCulture));
         }
     }
 

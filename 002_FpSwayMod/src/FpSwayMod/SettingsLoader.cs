@@ -9,6 +9,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using App.Text;
 using UnityEngine;
@@ -137,11 +138,11 @@ namespace FpSwayMod
                         case 1260061448:
                             if (key == StringTable.GetString10())
                             {
-                                // float.Parse reads the number with the current culture's format
+                                // float.Parse reads the number with dot decimals in any culture
                                 // and throws on text it cannot read. RotationSmoothing and MoveMultiplier follow
                                 // the same rule.
                                 Defaults.Sway.PositionSmoothing = 
-                                    float.Parse(value);
+                                    float.Parse(value, CultureInfo.InvariantCulture);
                             }
                             break;
 
@@ -173,7 +174,7 @@ namespace FpSwayMod
                             if (key == StringTable.GetString14())
                             {
                                 Defaults.Sway.RotationSmoothing =
-                                    float.Parse(value);
+                                    float.Parse(value, CultureInfo.InvariantCulture);
                             }
                             break;
 
@@ -181,7 +182,7 @@ namespace FpSwayMod
                             if (key == StringTable.GetString15())
                             {
                                 Defaults.Sway.MoveMultiplier =
-                                    float.Parse(value);
+                                    float.Parse(value, CultureInfo.InvariantCulture);
                             }
                             break;
 
@@ -325,7 +326,7 @@ namespace FpSwayMod
                                     if (entryKey == StringTable.GetString30())
                                     {
                                         item.Sights[0].Reticle.Size =
-                                            float.Parse(value);
+                                            float.Parse(value, CultureInfo.InvariantCulture);
                                     }
                                     break;
 
@@ -335,7 +336,7 @@ namespace FpSwayMod
                                         // ReticleDepth, Reticle.Size and AimKick in every sight parse
                                         // as floats under the same culture rules as the global ones.
                                         item.Sights[0].ReticleDepth =
-                                            float.Parse(value);
+                                            float.Parse(value, CultureInfo.InvariantCulture);
                                     }
                                     break;
 
@@ -383,7 +384,7 @@ namespace FpSwayMod
                                     if (entryKey == StringTable.GetString36())
                                     {
                                         item.Sights[0].AimKick =
-                                            float.Parse(value);
+                                            float.Parse(value, CultureInfo.InvariantCulture);
                                     }
                                     break;
 
@@ -415,7 +416,7 @@ namespace FpSwayMod
                                     if (entryKey == StringTable.GetString40())
                                     {
                                         item.Sights[1].Reticle.Size =
-                                            float.Parse(value);
+                                            float.Parse(value, CultureInfo.InvariantCulture);
                                     }
                                     break;
 
@@ -423,7 +424,7 @@ namespace FpSwayMod
                                     if (entryKey == StringTable.GetString41())
                                     {
                                         item.Sights[1].ReticleDepth =
-                                            float.Parse(value);
+                                            float.Parse(value, CultureInfo.InvariantCulture);
                                     }
                                     break;
 
@@ -465,7 +466,7 @@ namespace FpSwayMod
                                     if (entryKey == StringTable.GetString46())
                                     {
                                         item.Sights[1].AimKick =
-                                            float.Parse(value);
+                                            float.Parse(value, CultureInfo.InvariantCulture);
                                     }
                                     break;
 
@@ -500,7 +501,7 @@ namespace FpSwayMod
                                     if (entryKey == StringTable.GetString50())
                                     {
                                         item.Sights[2].Reticle.Size =
-                                            float.Parse(value);
+                                            float.Parse(value, CultureInfo.InvariantCulture);
                                     }
                                     break;
 
@@ -508,7 +509,7 @@ namespace FpSwayMod
                                     if (entryKey == StringTable.GetString51())
                                     {
                                         item.Sights[2].ReticleDepth =
-                                            float.Parse(value);
+                                            float.Parse(value, CultureInfo.InvariantCulture);
                                     }
                                     break;
 
@@ -548,7 +549,7 @@ namespace FpSwayMod
                                     if (entryKey == StringTable.GetString56())
                                     {
                                         item.Sights[2].AimKick =
-                                            float.Parse(value);
+                                            float.Parse(value, CultureInfo.InvariantCulture);
                                     }
                                     break;
 
@@ -558,7 +559,7 @@ namespace FpSwayMod
                                         // AimFov and DefaultColor sit outside the sight groups and
                                         // apply to the item as a whole.
                                         item.AimFov =
-                                            float.Parse(value);
+                                            float.Parse(value, CultureInfo.InvariantCulture);
                                     }
                                     break;
 

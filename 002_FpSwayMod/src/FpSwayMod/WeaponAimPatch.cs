@@ -36,8 +36,8 @@ namespace FpSwayMod
 
         /// <summary>
         /// Harmony injects the patched controller as __instance; everything runs in one try block,
-        /// so an exception at any step skips the rest of this frame's work without stopping the
-        /// game's own Update.
+        /// so an exception at any step is logged and skips the rest of this frame's work without
+        /// stopping the game's own Update.
         /// </summary>
         public static bool Prefix(PlayerMoveController __instance)
         {
@@ -152,8 +152,9 @@ namespace FpSwayMod
                 MathHelpers.SetLocalPlayer(
                     ref __instance.entityPlayerLocal);
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                Log.Error(e.ToString());
             }
 
             // Returning true lets the game's own Update run after this prefix.
@@ -797,9 +798,9 @@ namespace FpSwayMod
                 public static void ApplyAimKick(
                     ref EntityPlayerLocal player)
                 {
-                    // Kick fires only on the first aimed frame, when wasAiming is still false,
-                    // pushing the weapon forward by the sight's AimKick.
-                    if (WeaponAimPatch.IsAimingDownSights && !wasAiming && WeaponAimPatch.WeaponData !=null) player.vp_FPWeapon.AddForce(UnityEngine.Vector3.forward *  WeaponAimPatch.WeaponData.Sights[(int)WeaponAimPatch.CurrentSightType].AimKick);
+                    // Kick fires only on the first aimed frame with a fitted sight, when wasAiming is
+                    // still false, pushing the weapon forward by the sight's AimKick.
+                    if (WeaponAimPatch.IsAimingDownSights && !wasAiming && WeaponAimPatch.WeaponData !=null && WeaponAimPatch.CurrentSightType != MathHelpers.PlayerState.off) player.vp_FPWeapon.AddForce(UnityEngine.Vector3.forward *  WeaponAimPatch.WeaponData.Sights[(int)WeaponAimPatch.CurrentSightType].AimKick);
                     wasAiming = WeaponAimPatch.IsAimingDownSights;    
                 }
 
