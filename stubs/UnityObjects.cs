@@ -13,12 +13,9 @@ namespace UnityEngine
     {
         public string name { get; set; }
 
-        /// <summary>Seconds after which Destroy was asked to remove the object; null while it lives.</summary>
-        public float? DestroyAfter { get; private set; }
-
+        /// <summary>The stand-in keeps no scene, so there is nothing to remove the object from.</summary>
         public static void Destroy(Object obj, float t = 0f)
         {
-            obj.DestroyAfter = t;
         }
     }
 
