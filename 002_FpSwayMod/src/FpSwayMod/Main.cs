@@ -68,9 +68,9 @@ namespace FpSwayMod
 	{
 		public void InitMod(Mod _modInstance)
 		{
-			Type type = base.GetType();
+			Type type = GetType();
 
-			Debug.Log(StringTable.GetString65() + ((type != null) ? type.ToString() : null));
+			Debug.Log(StringTable.GetString65() + type);
 			// ConfigPath must be set before LoadSettings, and both run before PatchAll because
 			// UpdateSwayPatch reads SettingsLoader.Defaults.
 			SettingsLoader.ConfigPath = Path.Combine(_modInstance.Path, StringTable.GetString66());
@@ -160,7 +160,7 @@ namespace FpSwayMod
 			{
 				swayScale = Vector2.one;
 			}
-			IsMoving = (!(__instance.Controller.velocity.x == 0f) || !(__instance.Controller.velocity.z == 0f) || !(__instance.Controller.velocity.y == 0f));
+			IsMoving = __instance.Controller.velocity.x != 0f || __instance.Controller.velocity.z != 0f || __instance.Controller.velocity.y != 0f;
 			// These defaults hold unless the player moves without aiming.
 			float moveMultiplier = 2f;
 			float pitchFactor = 1f;

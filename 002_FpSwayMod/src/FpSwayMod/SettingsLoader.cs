@@ -56,8 +56,7 @@ namespace FpSwayMod
         {
             // Get the settings values and suchlike
             Document.Load(ConfigPath);
-            // value is overwritten before every read, so this only gives it a starting value.
-            string value = StringTable.GetString0();
+            string value;
 
             // Meat and potatoes section
             for (Int32 settingIndex = 0; settingIndex < Document.ChildNodes[0].ChildNodes[0].ChildNodes.Count; settingIndex++)
@@ -192,9 +191,6 @@ namespace FpSwayMod
             }
             // Clear out the list before filling it again.
             Items.Clear();
-            // Reset again before the item section, though every read below is preceded by a fresh
-            // assignment.
-            value = StringTable.GetString0();
             // Items come from the second container. An item element with no matching children
             // still produces an item that holds only its constructor values.
             for (Int32 itemIndex = 0; itemIndex < Document.ChildNodes[0].ChildNodes[1].ChildNodes.Count; itemIndex++)

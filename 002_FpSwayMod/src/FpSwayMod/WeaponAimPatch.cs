@@ -322,7 +322,7 @@ namespace FpSwayMod
             // XOR flips the bits of a fixed mask in the scope camera's culling mask; a second run
             // on the same camera would flip them back.
             player.inventory.holdingItemData.model.FindInChilds(StringTable.GetString75())
-                .GetComponent<Camera>().cullingMask ^= 4195328;
+                .GetComponent<Camera>().cullingMask ^= MathHelpers.LayerMask;
 
             // Exactly one of the three sight children stays active, matching CurrentSightType;
             // with the sight off, all three are hidden.
@@ -353,7 +353,7 @@ namespace FpSwayMod
             // update it here.
             player.inventory.holdingItemData.model
                 .FindInChilds(StringTable.GetString76()).gameObject.GetComponent<Renderer>()
-                .materials[0].SetFloat(StringTable.GetString88(), (float) Screen.width / (float) Screen.height);
+                .materials[0].SetFloat(StringTable.GetString88(), (float) Screen.width / Screen.height);
             player.inventory.holdingItemData.model
                 .FindInChilds(StringTable.GetString76())
                 .gameObject.GetComponent<Renderer>().materials[0].SetColor(StringTable.GetString89(), WeaponData.Sights[(int)WeaponAimPatch.CurrentSightType].Reticle.Color);
@@ -398,14 +398,13 @@ namespace FpSwayMod
             if (mods != null && mods.Length > 0 &&
                 mods[0] != null)
             {
-                var name = StringTable.GetString0();
                 for (var i = 0;
                      i < mods.Length;
                      i++)
                 {
                     if (mods[i].ItemClass != null)
                     {
-                        name =
+                        var name =
                             mods[i].ItemClass.Name;
                         if (name ==
                             StringTable.GetString91())
@@ -895,10 +894,6 @@ namespace FpSwayMod
             public static float Blend { get; set; } = 0;
 
             private static bool wasCrouching = false;
-        }
-
-        public WeaponAimPatch()
-        {
         }
     }
 }
