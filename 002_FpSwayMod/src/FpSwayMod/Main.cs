@@ -112,9 +112,9 @@ namespace FpSwayMod
 
 		public static Vector3 PositionSwayVel = Vector3.zero;
 
-		public static Vector3 PositionSmoothVel = Vector3.zero;
-
 		public static Vector3 RotationSmoothVel = Vector3.zero;
+
+		public static Vector3 PositionSmoothVel = Vector3.zero;
 
 		public static bool IsMoving = false;
 
@@ -122,7 +122,7 @@ namespace FpSwayMod
 		/// Holds whether the previous call was aiming, so the pivot springs reset only once when
 		/// aiming starts.
 		/// </summary>
-		public static bool PivotsReset = false;
+		public static bool WasAiming = false;
 
 		/// <summary>
 		/// Fully replaces UpdateSwaying: look input is scaled, limited while aiming, smoothed,
@@ -142,12 +142,12 @@ namespace FpSwayMod
 				= ref SettingsLoader.Defaults.Sway;
 			ColorValue sight = WeaponAimPatch.GetActiveSightSettings();
 			Vector2 swayScale = sight.SwayScale;
-			// Durations[0] applies when not aiming; while aiming, the index is the sight type plus
-			// 2, so sight type 0 uses Durations[2].
-			float lookScale = MathHelpers.Durations[0];
+			// LookScales[0] applies when not aiming; while aiming, the index is the sight type plus
+			// 2, so sight type 0 uses LookScales[2].
+			float lookScale = MathHelpers.LookScales[0];
 			if (WeaponAimPatch.IsAimingDownSights)
 			{
-				lookScale = MathHelpers.Durations[(int)(WeaponAimPatch.CurrentSightType + 2)];
+				lookScale = MathHelpers.LookScales[(int)(WeaponAimPatch.CurrentSightType + 2)];
 			}
 			lookInput *= lookScale * WeaponAimPatch.ZoomSensitivityScale;
 			if (WeaponAimPatch.IsAimingDownSights)
@@ -171,15 +171,15 @@ namespace FpSwayMod
 			}
 			// Position weights carry an extra 0.02 factor, so PositionSway.x = 1 gives -0.0005 per
 			// unit of input before the multipliers.
-			PositionSwayVel.x = Mathf.SmoothDamp(PositionSwayVel.x, lookInput.x * (sway.PositionSway.x * -0.025f * 0.02f) * moveMultiplier * pitchFactor * swayScale.x, ref RotationSmoothVel.x, MathHelpers.BlendFactor * sway.PositionSmoothing);
-			PositionSwayVel.y = Mathf.SmoothDamp(PositionSwayVel.y, lookInput.y * (sway.PositionSway.y * -0.025f * 0.02f) * moveMultiplier * pitchFactor * swayScale.y, ref RotationSmoothVel.y, MathHelpers.BlendFactor * sway.PositionSmoothing);
-			PositionSwayVel.z = Mathf.SmoothDamp(PositionSwayVel.z, lookInput.y * (sway.PositionSway.z * -0.025f * 0.02f) * moveMultiplier * pitchFactor * swayScale.y, ref RotationSmoothVel.z, MathHelpers.BlendFactor * sway.PositionSmoothing);
-			RotationSwayVel.x = Mathf.SmoothDamp(RotationSwayVel.x, lookInput.y * (sway.RotationSway.x * -0.025f) * moveMultiplier * pitchFactor * swayScale.y, ref PositionSmoothVel.x, MathHelpers.BlendFactor * sway.RotationSmoothing);
-			RotationSwayVel.y = Mathf.SmoothDamp(RotationSwayVel.y, lookInput.x * (sway.RotationSway.y * -0.025f) * moveMultiplier * pitchFactor * swayScale.x, ref PositionSmoothVel.y, MathHelpers.BlendFactor * sway.RotationSmoothing);
-			RotationSwayVel.z = Mathf.SmoothDamp(RotationSwayVel.z, lookInput.x * (sway.RotationSway.z * -0.025f) * moveMultiplier * pitchFactor * swayScale.x, ref PositionSmoothVel.z, MathHelpers.BlendFactor * sway.RotationSmoothing);
+			PositionSwayVel.x = Mathf.SmoothDamp(PositionSwayVel.x, lookInput.x * (sway.PositionSway.x * -0.025f * 0.02f) * moveMultiplier * pitchFactor * swayScale.x, ref PositionSmoothVel.x, MathHelpers.BlendFactor * sway.PositionSmoothing);
+			PositionSwayVel.y = Mathf.SmoothDamp(PositionSwayVel.y, lookInput.y * (sway.PositionSway.y * -0.025f * 0.02f) * moveMultiplier * pitchFactor * swayScale.y, ref PositionSmoothVel.y, MathHelpers.BlendFactor * sway.PositionSmoothing);
+			PositionSwayVel.z = Mathf.SmoothDamp(PositionSwayVel.z, lookInput.y * (sway.PositionSway.z * -0.025f * 0.02f) * moveMultiplier * pitchFactor * swayScale.y, ref PositionSmoothVel.z, MathHelpers.BlendFactor * sway.PositionSmoothing);
+			RotationSwayVel.x = Mathf.SmoothDamp(RotationSwayVel.x, lookInput.y * (sway.RotationSway.x * -0.025f) * moveMultiplier * pitchFactor * swayScale.y, ref RotationSmoothVel.x, MathHelpers.BlendFactor * sway.RotationSmoothing);
+			RotationSwayVel.y = Mathf.SmoothDamp(RotationSwayVel.y, lookInput.x * (sway.RotationSway.y * -0.025f) * moveMultiplier * pitchFactor * swayScale.x, ref RotationSmoothVel.y, MathHelpers.BlendFactor * sway.RotationSmoothing);
+			RotationSwayVel.z = Mathf.SmoothDamp(RotationSwayVel.z, lookInput.x * (sway.RotationSway.z * -0.025f) * moveMultiplier * pitchFactor * swayScale.x, ref RotationSmoothVel.z, MathHelpers.BlendFactor * sway.RotationSmoothing);
 			PositionSwayVel = MathHelpers.ClampVector3(PositionSwayVel, sway.PositionMin, sway.PositionMax);
 			RotationSwayVel = MathHelpers.ClampVector3(RotationSwayVel, sway.RotationMin, sway.RotationMax);
-			if (!PivotsReset && WeaponAimPatch.IsAimingDownSights)
+			if (!WasAiming && WeaponAimPatch.IsAimingDownSights)
 			{
 				__instance.m_PositionPivotSpring.Reset();
 				__instance.m_RotationPivotSpring.Reset();
@@ -188,7 +188,7 @@ namespace FpSwayMod
 			__instance.m_RotationPivotSpring.AddForce(RotationSwayVel);
 			// Updated after the forces are added, so the reset above fires only on the first
 			// aiming call.
-			PivotsReset = WeaponAimPatch.IsAimingDownSights;
+			WasAiming = WeaponAimPatch.IsAimingDownSights;
 			__instance.m_FallSway = __instance.RotationFallSway * (__instance.m_SwayVel.y * 0.005f);
 			if (__instance.Controller.isGrounded)
 			{

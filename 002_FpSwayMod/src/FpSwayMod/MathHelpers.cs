@@ -167,7 +167,7 @@ namespace FpSwayMod
             return number < 10 ? StringTable.GetString96() + number.ToString() : number.ToString();
         }
     
-        public static readonly float[] Durations = { 1.5f, 1f, 5f, 3.5f, 2f };
+        public static readonly float[] LookScales = { 1.5f, 1f, 5f, 3.5f, 2f };
         
         public static float BlendFactor = 0.2f;
     
