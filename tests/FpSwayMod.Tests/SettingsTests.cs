@@ -71,7 +71,7 @@ public class SettingsTests
         Assert.Equal("rifle_body", rifle.ConstraintSourceName);
         Assert.Equal(new Vector3(0, 0, 2), rifle.ModelRotation);
         Assert.Equal(40f, rifle.AimFov);
-        Assert.Equal(new Vector2(0.5f, 0.5f), rifle.DefaultColor.SwayLimit);
+        Assert.Equal(new Vector2(0.5f, 0.5f), rifle.DefaultLookSway.SwayLimit);
         for (int k = 0; k < 3; k++)
         {
             SettingItem.Sight sight = rifle.Sights[k];
@@ -82,8 +82,8 @@ public class SettingsTests
             Assert.Equal(new Color(1, 40 / 255f, 0, 1), sight.Reticle.Color);
             Assert.Equal(0.5f, sight.Reticle.Size);
             Assert.Equal(0.1f, sight.ReticleDepth);
-            Assert.Equal(new Vector2(0.8f, 0.8f), sight.Color.SwayScale);
-            Assert.Equal(new Vector2(0.3f, 0.3f), sight.Color.SwayLimit);
+            Assert.Equal(new Vector2(0.8f, 0.8f), sight.LookSway.SwayScale);
+            Assert.Equal(new Vector2(0.3f, 0.3f), sight.LookSway.SwayLimit);
             Assert.Equal(k == 0 ? Vector3.zero : Vector3.one, sight.Parallax.Scale);
             Assert.Equal((1, 0.5f, 1, 0.25f), (sight.Parallax.Fade.Horizontal.Standing, sight.Parallax.Fade.Horizontal.Crouching,
                 sight.Parallax.Fade.Vertical.Standing, sight.Parallax.Fade.Vertical.Crouching));

@@ -37,7 +37,7 @@ namespace FpSwayMod
         /// The sway scale and limit with no sight fitted; by default both are one, as with no
         /// weapon settings at all.
         /// </summary>
-        public ColorValue DefaultColor = new ColorValue(Vector2.one, Vector2.one);
+        public ColorValue DefaultLookSway = new ColorValue(Vector2.one, Vector2.one);
 
         public Sight[] Sights = { new Sight(), new Sight(), new Sight() };
 
@@ -57,7 +57,7 @@ namespace FpSwayMod
 
             public float ReticleDepth;
 
-            public ColorValue Color = new ColorValue(Vector2.one, Vector2.one);
+            public ColorValue LookSway = new ColorValue(Vector2.one, Vector2.one);
 
             public ParallaxSettings Parallax;
 

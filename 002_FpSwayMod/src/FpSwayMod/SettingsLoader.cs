@@ -240,7 +240,7 @@ namespace FpSwayMod
                                 case 539534841:
                                     if (entryKey == StringTable.GetString22())
                                     {
-                                        // Sway, Options, Zoom and the colour fields store
+                                        // Sway, Options, Zoom and the look sway fields store
                                         // wrapper objects built from the raw string, while
                                         // SightMeshName and ConstraintSourceName keep the string
                                         // as given.
@@ -310,9 +310,6 @@ namespace FpSwayMod
                                 case 343912648:
                                     if (entryKey == StringTable.GetString29())
                                     {
-                                        // Reticle.Color goes through ParseColor, while the Color field
-                                        // below wraps the raw string in ColorValue, so the two
-                                        // colour fields are read by different code.
                                         item.Sights[0].Reticle.Color =
                                             MathHelpers.ParseColor(value);
                                     }
@@ -339,7 +336,7 @@ namespace FpSwayMod
                                 case 3522790384:
                                     if (entryKey == StringTable.GetString32())
                                     {
-                                        item.Sights[0].Color =
+                                        item.Sights[0].LookSway =
                                             new ColorValue(value);
                                     }
                                     break;
@@ -427,7 +424,7 @@ namespace FpSwayMod
                                 case 191350754:
                                     if (entryKey == StringTable.GetString42())
                                     {
-                                        item.Sights[1].Color =
+                                        item.Sights[1].LookSway =
                                             new ColorValue(value);
                                     }
                                     break;
@@ -512,7 +509,7 @@ namespace FpSwayMod
                                 case 3445508614:
                                     if (entryKey == StringTable.GetString52())
                                     {
-                                        item.Sights[2].Color =
+                                        item.Sights[2].LookSway =
                                             new ColorValue(value);
                                     }
                                     break;
@@ -552,7 +549,7 @@ namespace FpSwayMod
                                 case 3131127820:
                                     if (entryKey == StringTable.GetString57())
                                     {
-                                        // AimFov and DefaultColor sit outside the sight groups and
+                                        // AimFov and DefaultLookSway sit outside the sight groups and
                                         // apply to the item as a whole.
                                         item.AimFov =
                                             float.Parse(value, CultureInfo.InvariantCulture);
@@ -562,7 +559,7 @@ namespace FpSwayMod
                                 case 3944860313:
                                     if (entryKey == StringTable.GetString58())
                                     {
-                                        item.DefaultColor =
+                                        item.DefaultLookSway =
                                             new ColorValue(value);
                                     }
                                     break;

@@ -505,8 +505,9 @@ namespace FpSwayMod
         }
 
         /// <summary>
-        /// The colour comes from the weapon's default when no sight is fitted and from the sight's
-        /// entry otherwise; without weapon settings a value built from two Vector2.one is returned.
+        /// The look sway comes from the weapon's default when no sight is fitted and from the
+        /// sight's entry otherwise; without weapon settings a value built from two Vector2.one is
+        /// returned.
         /// </summary>
         public static ColorValue GetActiveSightSettings()
         {
@@ -514,11 +515,11 @@ namespace FpSwayMod
             {
                 return CurrentSightType ==
                        MathHelpers.PlayerState.off
-                    ? WeaponData.DefaultColor
+                    ? WeaponData.DefaultLookSway
                     : WeaponData
                         .Sights[
                             (int)WeaponAimPatch
-                                .CurrentSightType].Color;
+                                .CurrentSightType].LookSway;
             }
             else return new ColorValue(Vector2.one, Vector2.one);
         }
