@@ -35,7 +35,7 @@ public class SettingsTests
     }
 
     [Fact]
-    public void GlobalSettingsLandWhereTheSwayReadsThem()
+    public void DefaultsFromTheFileLandWhereTheSwayReadsThem()
     {
         Start();
         SettingsDefaults defaults = SettingsLoader.Defaults;
@@ -103,7 +103,7 @@ public class SettingsTests
         CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
         try
         {
-            GlobalSettingsLandWhereTheSwayReadsThem();
+            DefaultsFromTheFileLandWhereTheSwayReadsThem();
             WeaponEntriesLandWhereTheWeaponViewReadsThem();
         }
         finally
